@@ -5,14 +5,15 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using SELDALOR.AutomationInterface.Micro800.Types.DeviceInfo;
 using SELDALOR.AutomationInterface.Micro800.Utilities;
 using SELDALOR.AutomationInterface.Types.DeviceInfo;
 using SELDALOR.AutomationInterface.Types.Interfaces;
 using SELDALOR.Micro800.Motion;
-using TorvaZa.ConnectedComponentsWorkbench.InfoModelBase;
-using TorvaZa.ConnectedComponentsWorkbench.Utilities;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
-using TorvaZa.ConnectedComponentsWorkbench.CCWUtilities.AddDevice;
+using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Utilities;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.CCWUtilities.AddDevice;
 
 namespace SELDALOR.AutomationInterface.Micro800.Catalog
 {

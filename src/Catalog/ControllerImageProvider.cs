@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Linq;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
 using SELDALOR.ControlInfoCollector;
 using System.Linq;
 using SELDALOR.Micro800.Globalization;

@@ -6,9 +6,9 @@ using SELDALOR.AutomationInterface.Micro800.Types.DeviceInfo;
 using SELDALOR.AutomationInterface.Types.DeviceInfo;
 using SELDALOR.Micro800.Motion;
 using SELDALOR.Micro800.Globalization;
-using TorvaZa.ConnectedComponentsWorkbench.InfoModelBase;
-using TorvaZa.ConnectedComponentsWorkbench.Utilities;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Utilities;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
 using System.Drawing;
 
 namespace SELDALOR.AutomationInterface.Micro800.Catalog

@@ -3,7 +3,7 @@ using SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManager.I
 using SELDALOR.AutomationInterface.Micro800.Configuration.Settings.General;
 using SELDALOR.AutomationInterface.Micro800.Types.Configuration.ConfigurationManager;
 using SELDALOR.Micro800Validator;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
 using System;
 using IDownloadSource = SELDALOR.AutomationInterface.Micro800.Types.Configuration.Settings.General.IDownloadSourceCodeSettings;
 using IIsa5Lib = ISaGRAF.ISaGRAF5.Control.Iec61131.IIsa5Library;

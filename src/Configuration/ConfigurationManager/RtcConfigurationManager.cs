@@ -4,8 +4,8 @@ using SELDALOR.AutomationInterface.Micro800.Configuration.Settings.RTC;
 using SELDALOR.AutomationInterface.Micro800.Types.Configuration.ConfigurationManager;
 using SELDALOR.AutomationInterface.Micro800.Types.Exceptions;
 using SELDALOR.Micro800Validator;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -69,9 +69,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManag
         {
             if (null == settings)
             {
-                // The message names Hard Fault settings although this method takes the run-mode
-                // clock setting.
-                throw new ArgumentNullException("settings", "Hard Fault settings cannot be null.");
+                throw new ArgumentNullException("settings", "Real time clock settings cannot be null.");
             }
             lock (syncObj)
             {

@@ -7,8 +7,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Types.Configuration
                 string filePath,
                 string controllerUserName,
                 string catalogId,
-                TorvaZa.ConnectedComponentsWorkbench.InfoModelBase.MajorMinorRevision fwOsVersion,
-                System.Collections.Generic.IEnumerable<TorvaZa.ConnectedComponentsWorkbench.InfoModelBase.ICIPConfigObject> cipObjects);
+                FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase.MajorMinorRevision fwOsVersion,
+                System.Collections.Generic.IEnumerable<FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase.ICIPConfigObject> cipObjects);
     }
 
     #region interfaces
@@ -19,7 +19,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Types.Configuration
     internal interface IMicro800DefaultConfigurationProvider
     {
         System.Collections.Generic.IEnumerable
-            <TorvaZa.ConnectedComponentsWorkbench.InfoModelBase.ICIPConfigObject> GetDefaultConfigObjects(
+            <FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase.ICIPConfigObject> GetDefaultConfigObjects(
                 SELDALOR.AutomationInterface.Micro800.Types.DeviceInfo.IMicro800Data micro800Data);
     }
 

@@ -2,8 +2,8 @@ using ISaGRAF.Acf.Core.Authoring;
 using SELDALOR.AutomationInterface.Micro800.Types.Configuration;
 using SELDALOR.Micro800Validator.Factory;
 using SELDALOR.Micro800Validator.Interface.Factory;
-using TorvaZa.ConnectedComponentsWorkbench.InfoModelBase;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
+using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
 using System.Collections.Generic;
 using IAcfCamProject = ISaGRAF.Acf.Core.Authoring.IAcfCamProject;
 namespace SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManager.BaseClass

@@ -3,8 +3,8 @@ using SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManager.I
 using SELDALOR.AutomationInterface.Micro800.Types.Configuration.ConfigurationManager;
 using SELDALOR.Micro800Validator;
 using SELDALOR.Micro800Validator.Interface.Memory;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
-using TorvaZa.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel;
+using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
 using System;
 
 

@@ -13,8 +13,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.Settings.Ethernet
         {
             EnablePort = true;
             AutoNegotiateSpeedAndMode = true;
-            Speed = InterfaceSpeed._100mpbs;
-            DuplexMode = DuplexMode.Full;
+            Speed = InterfaceSpeed.B100;
+            DuplexMode = DuplexMode.FullDuplex;
         }
         public bool EnablePort { get; set; }
 

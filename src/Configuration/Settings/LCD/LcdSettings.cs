@@ -27,13 +27,13 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.Settings.LCD
             // loads set to overwrite.
             this.EnableConfiguration = false;
             this.EnablePushButton = false;
-            this.BacklightMode = BacklightMode.LCD_BKLIGHT_KEY;
+            this.BacklightMode = BacklightMode.LcdOffPushOnFirstReady;
             // LcdContrast and BacklightTime are ushort while these defaults are int constants; the
             // assignment compiles only because each constant fits 0..65535, so a negative or
             // larger default would stop the build.
             this.BacklightTime = BacklightDefaultValue;
             this.LcdContrast = ContrastDefaultValue; 
-            this.Operation = LoadMemoryOperation.OVERWRITE;
+            this.Operation = LoadMemoryOperation.LoadAlways;
         }
 
         /// <summary>

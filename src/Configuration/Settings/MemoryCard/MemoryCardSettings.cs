@@ -15,7 +15,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.Settings.MemoryCar
         {
             // Here LoadMemoryOperation on the right names the enum type, not this property,
             // because the property and the type share a name.
-            this.LoadMemoryOperation = LoadMemoryOperation.NoAction;
+            this.LoadMemoryOperation = LoadMemoryOperation.None;
             // OverwriteEthernetSettings is not set here, so a new instance reports False for it.
             this.IncludeLogicalValue = false;
         }

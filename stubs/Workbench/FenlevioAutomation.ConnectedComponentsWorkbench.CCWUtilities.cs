@@ -1,0 +1,17 @@
+// Stand-in for the workbench host: the workbench's variable helpers.
+using System;
+using ISaGRAF.Acf.Control;
+
+namespace FenlevioAutomation.ConnectedComponentsWorkbench.CCWUtilities
+{
+    public static class VariableUtility
+    {
+        /// <summary>
+        /// The global variable of the resource with that name and data type, or null.
+        /// </summary>
+        public static IAcfVariable FindGlobalVariable(IAcfResource resource, string dataTypeName, string name)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
