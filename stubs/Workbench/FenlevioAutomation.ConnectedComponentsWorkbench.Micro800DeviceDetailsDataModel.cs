@@ -1,7 +1,8 @@
 // Stand-in for the workbench host: the CIP configuration objects of a Micro800 controller. Each
-// object keeps its values in plain properties; ObjectStore writes and reads them all.
+// object keeps its values in plain properties with plain defaults; ObjectStore writes and reads
+// them all. MappingUtility and the data log and recipe managers write their XML files.
 using System;
-using System.Collections.Generic;
+using System.Xml.Linq;
 using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
 using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel.DLGRCP;
 using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
@@ -245,6 +246,8 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
         public LCDObject()
         {
             Control = new LcdControl();
+            BKTM = 30;
+            CNST = 25;
         }
 
         public bool LCDPresent { get; set; }
@@ -299,6 +302,12 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
     public class RemoteLCDConfig : CIPObject
     {
+        public RemoteLCDConfig()
+        {
+            BacklightTime = 30;
+            LCDContrast = 50;
+        }
+
         public bool UserConfigured { get; set; }
 
         public ushort BacklightTime { get; set; }
@@ -320,6 +329,13 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
     public class RemoteLCDBootMessageConfig : CIPObject
     {
+        public RemoteLCDBootMessageConfig()
+        {
+            BootMessage = string.Empty;
+            CBMFont = 2;
+            CBM_Time = 3;
+        }
+
         public string BootMessage { get; set; }
 
         public ushort CBMFont { get; set; }
@@ -372,6 +388,12 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
     public class SerialPortObject : CIPObject
     {
+        public SerialPortObject()
+        {
+            BaudRate = 38400;
+            DataBits = eDataBits.B8;
+        }
+
         public eComDriver ComDriver { get; set; }
 
         public uint BaudRate { get; set; }
@@ -430,6 +452,12 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
     public class ASCIIComDriverObject : CIPObject
     {
+        public ASCIIComDriverObject()
+        {
+            AppendChars = new byte[0];
+            TermiChars = new byte[0];
+        }
+
         public eDeletionMode DeletionMode { get; set; }
 
         public bool EchoMode { get; set; }
@@ -566,6 +594,7 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
             ControllerData = controllerData;
             ConfControl = new TcpConfControl();
             InterfaceConfiguration = new TcpInterfaceConfiguration();
+            InactivityTimeout = 30;
         }
 
         private TCPIPObject()
@@ -648,7 +677,8 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
         {
             public EthInterfaceControl()
             {
-                ControlBits = new EthControlBits();
+                ControlBits = new EthControlBits { Autonegotiate = true, ForcedDuplexMode = eDuplexMode.Full };
+                ForcedInfSpeed = eInfSpeed.Speed100;
             }
 
             public EthControlBits ControlBits { get; set; }
@@ -689,9 +719,16 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
     /// </summary>
     public static class MappingUtility
     {
+        /// <summary>
+        /// Writes the map as an MbSrvConf element; the stand-in maps no registers, so it is empty.
+        /// </summary>
         public static void SaveToXMLFile(MB_Server server, string filePath)
         {
-            throw new NotImplementedException();
+            if (server == null)
+            {
+                throw new ArgumentNullException("server");
+            }
+            new XDocument(new XElement("MbSrvConf")).Save(filePath);
         }
     }
 }
@@ -713,7 +750,7 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
 namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsDataModel.DLGRCP
 {
-    using System;
+    using System.Xml.Linq;
 
     public class DLGRCP_Config
     {
@@ -726,16 +763,26 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
     {
         public DLG_Manager(DLGRCP_Config config, string productFamilyName)
         {
+            ProductFamilyName = productFamilyName;
         }
+
+        private DLG_Manager()
+        {
+        }
+
+        public string ProductFamilyName { get; private set; }
 
         public string DATA_XML_FILE
         {
-            get { throw new NotImplementedException(); }
+            get { return "Datalog.xml"; }
         }
 
+        /// <summary>
+        /// Writes the family's data logs; the stand-in keeps none, so the element is empty.
+        /// </summary>
         public void SaveToXMLFile(string filePath)
         {
-            throw new NotImplementedException();
+            new XDocument(new XElement("Datalogs", new XAttribute("Family", ProductFamilyName ?? string.Empty))).Save(filePath);
         }
     }
 
@@ -746,16 +793,26 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
     {
         public RCP_Manager(DLGRCP_Config config, string productFamilyName)
         {
+            ProductFamilyName = productFamilyName;
         }
+
+        private RCP_Manager()
+        {
+        }
+
+        public string ProductFamilyName { get; private set; }
 
         public string DATA_XML_FILE
         {
-            get { throw new NotImplementedException(); }
+            get { return "Recipe.xml"; }
         }
 
+        /// <summary>
+        /// Writes the family's recipes; the stand-in keeps none, so the element is empty.
+        /// </summary>
         public void SaveToXMLFile(string filePath)
         {
-            throw new NotImplementedException();
+            new XDocument(new XElement("Recipes", new XAttribute("Family", ProductFamilyName ?? string.Empty))).Save(filePath);
         }
     }
 }
