@@ -1,6 +1,8 @@
 // Stand-in for the workbench host: the engine's symbol lookup.
 using System;
+using System.Linq;
 using ISaGRAF.Acf.Control;
+using ISaGRAF.ISaGRAF5.Model;
 
 namespace ISaGRAF.ISaGRAF5.Aam.Util
 {
@@ -12,7 +14,15 @@ namespace ISaGRAF.ISaGRAF5.Aam.Util
         public static T GetAcfSymbol<T>(this IAcfVariable variable, string name)
             where T : class
         {
-            throw new NotImplementedException();
+            var modelVariable = variable as Isa5Variable;
+            if (modelVariable == null)
+            {
+                return null;
+            }
+            return modelVariable.Scope.Symbols()
+                .Where(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase))
+                .OfType<T>()
+                .FirstOrDefault();
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the workbench host: the engine's array dimension helpers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ISaGRAF.Acf.Control;
 using ISaGRAF.ISaGRAF5.Control;
 
@@ -26,7 +27,16 @@ namespace ISaGRAF.ISaGRAF5
         /// </summary>
         public static void UpdateDataTypeDimension(IIsa5Variable variable, IList<IAcfRange> dimensions)
         {
-            throw new NotImplementedException();
+            var bad = dimensions.FirstOrDefault(d => d.Lower > d.Upper);
+            if (bad != null)
+            {
+                throw new ArgumentException(string.Format("The lower bound {0} is above the upper bound {1}.", bad.Lower, bad.Upper));
+            }
+            variable.Dimensions.Clear();
+            foreach (var d in dimensions)
+            {
+                variable.Dimensions.Add(new Range(d.Lower, d.Upper));
+            }
         }
     }
 }

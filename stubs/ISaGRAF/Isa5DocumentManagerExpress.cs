@@ -1,5 +1,6 @@
 // Stand-in for the workbench host: opens the engine's project database.
 using System;
+using ISaGRAF.ISaGRAF5.Model;
 
 namespace ISaGRAF.Acf.Core.Authoring
 {
@@ -10,11 +11,12 @@ namespace ISaGRAF.Acf.Core.Authoring
         }
 
         /// <summary>
-        /// Reads the project database at path into the project model.
+        /// Reads the project database at path (the format is in Isa5ProjectDatabase.cs) into the
+        /// project model; the model's Save writes it back there.
         /// </summary>
         public object Bind(string path)
         {
-            throw new NotImplementedException();
+            return Isa5ProjectDatabase.Read(path);
         }
     }
 }

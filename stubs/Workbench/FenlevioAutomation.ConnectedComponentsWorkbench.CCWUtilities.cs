@@ -1,5 +1,6 @@
 // Stand-in for the workbench host: the workbench's variable helpers.
 using System;
+using System.Linq;
 using ISaGRAF.Acf.Control;
 
 namespace FenlevioAutomation.ConnectedComponentsWorkbench.CCWUtilities
@@ -11,7 +12,14 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.CCWUtilities
         /// </summary>
         public static IAcfVariable FindGlobalVariable(IAcfResource resource, string dataTypeName, string name)
         {
-            throw new NotImplementedException();
+            var variables = resource as IAcfVariableCollectionProvider;
+            if (variables == null)
+            {
+                return null;
+            }
+            return variables.Variables.FirstOrDefault(v =>
+                string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase) &&
+                v.DataType != null && string.Equals(v.DataType.Name, dataTypeName, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

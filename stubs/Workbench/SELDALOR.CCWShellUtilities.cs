@@ -1,8 +1,10 @@
 // Stand-in for the workbench host: the shell's helpers for controller projects.
 using System;
+using System.Linq;
 using ISaGRAF.Acf.Core.Authoring;
 using ISaGRAF.ISaGRAF5.Control.Iec61131;
 using ISaGRAF.ISaGRAF5.DeviceManagement;
+using ISaGRAF.ISaGRAF5.Model;
 
 namespace SELDALOR.CCWShellUtilities
 {
@@ -21,7 +23,13 @@ namespace SELDALOR.CCWShellUtilities
         /// </summary>
         public static IIsa5Target GetMicro800Target(IIsa5Configuration configuration)
         {
-            throw new NotImplementedException();
+            var modelConfiguration = configuration as Isa5Configuration;
+            if (modelConfiguration == null)
+            {
+                throw new ArgumentException("The configuration is not one of a bound project.", "configuration");
+            }
+            return modelConfiguration.Project.DeviceInfos.OfType<IIsa5Target>()
+                .FirstOrDefault(d => !string.Equals(d.Name, "SIMULATOR", StringComparison.OrdinalIgnoreCase));
         }
     }
 }
