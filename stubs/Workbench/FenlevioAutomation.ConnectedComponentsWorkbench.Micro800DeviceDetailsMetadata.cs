@@ -131,13 +131,32 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsM
     }
 
     /// <summary>
-    /// Loads controller images from the Images folder of the workbench install.
+    /// Loads controller images from the Images folder of the workbench install, named by the
+    /// setting CCW_INSTALL_PATH: <c>&lt;install&gt;/Images/&lt;imageName&gt;.png</c>.
     /// </summary>
     public static class ControllerImageManager
     {
+        /// <summary>
+        /// A copy of the image, so the file is not held open; null when the file is missing.
+        /// </summary>
         public static Image GetControllerImage(string imageName)
         {
-            throw new NotImplementedException();
+            string installPath = Environment.GetEnvironmentVariable("CCW_INSTALL_PATH");
+            if (string.IsNullOrWhiteSpace(installPath) || string.IsNullOrWhiteSpace(imageName))
+            {
+                return null;
+            }
+            string imagePath = Path.Combine(installPath, "Images", imageName + ".png");
+            if (!File.Exists(imagePath))
+            {
+                return null;
+            }
+            // Read through a stream: Image.FromFile does not follow MONO_IOMAP paths.
+            using (var stream = File.OpenRead(imagePath))
+            using (var image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
         }
     }
 
