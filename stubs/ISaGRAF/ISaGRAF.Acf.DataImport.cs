@@ -1,7 +1,31 @@
-// Stand-in for the workbench host: the engine's XML import.
+// Stand-in for the workbench host: the engine's XML import. Its files, and the exchange files of
+// ISaGRAF.Workbench.ExchangeImportExport.Internal, are plain XML of the stand-in's own, made of
+// the project database's elements (Isa5ProjectDatabase):
+//
+// <Import password="...">                    root of any name; password: exchange files only,
+//                                            optional, the SHA-256 of its UTF-8 text as hex
+//   <Structure name="Point">                 data types, as in the project database
+//     <Field name="X" type="REAL"/>
+//   </Structure>
+//   <Pou name="Ramp" kind="FunctionBlock" language="StructuredText">
+//     <Variable name="Step" type="INT" kind="Input" init="1"/>
+//     <Body>the POU's code</Body>
+//   </Pou>
+// </Import>
+//
+// Into the project go the file's data types; into a POU collection, its POUs; into one POU, the
+// variables and body of the file's only POU (the POU keeps its own name, kind and language).
+// A variable's type is a data type of the project or a function block of the resource, the
+// file's own POUs among them. An import that fails leaves its target as it was.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ISaGRAF.Acf.Control;
 using ISaGRAF.Acf.Core;
 using ISaGRAF.Acf.Core.DistributedComponents;
+using ISaGRAF.ISaGRAF5.Model;
 
 namespace ISaGRAF.Acf.DataImport
 {
@@ -13,7 +37,110 @@ namespace ISaGRAF.Acf.DataImport
 
         public void Deserialize(object target, AcfCorePortArguments arguments)
         {
-            throw new NotImplementedException();
+            var root = Isa5ImportFile.Load(arguments.FilePath);
+            var pou = target as Isa5Pou;
+            var pous = target as IAcfPouCollectionProvider;
+            var project = target as Isa5Project;
+            if (pou != null)
+            {
+                var elements = root.Elements("Pou").ToList();
+                if (elements.Count != 1)
+                {
+                    throw new InvalidDataException(string.Format("A POU import needs a file with one POU; {0} holds {1}.", arguments.FilePath, elements.Count));
+                }
+                Isa5ImportFile.AllOrNothing(pou.Variables, () => Isa5ProjectDatabase.ReadVariables(pou, elements[0]));
+                pou.Body = (string)elements[0].Element("Body");
+            }
+            else if (pous != null)
+            {
+                Isa5ImportFile.ImportPous(pous, root, null);
+            }
+            else if (project != null)
+            {
+                Isa5ImportFile.AllOrNothing(project.DataTypes, () => Isa5ProjectDatabase.ReadTypes(project, root));
+            }
+            else
+            {
+                throw new ArgumentException("The XML import cannot read into " + target, "target");
+            }
+        }
+    }
+
+    /// <summary>
+    /// The reading of an import or exchange file.
+    /// </summary>
+    internal static class Isa5ImportFile
+    {
+        public static XElement Load(string path)
+        {
+            return XDocument.Load(path).Root;
+        }
+
+        /// <summary>
+        /// Reads the file's POUs into the resource: all POUs are made before their variables, so
+        /// that a variable may be an instance of any of them. Without a mapping every POU is read
+        /// and a taken name is refused; with one, only the mapped POUs are read, and a POU of the
+        /// same name is replaced where the mapping is true and kept where it is false.
+        /// </summary>
+        public static void ImportPous(IAcfPouCollectionProvider target, XElement root, IDictionary<string, bool> mapping)
+        {
+            AllOrNothing(target.Pous, () =>
+            {
+                var read = new List<KeyValuePair<XElement, Isa5Pou>>();
+                foreach (var element in root.Elements("Pou"))
+                {
+                    var name = (string)element.Attribute("name");
+                    var replace = false;
+                    if (mapping != null && (name == null || !mapping.TryGetValue(name, out replace)))
+                    {
+                        continue;
+                    }
+                    var old = target.Pous.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+                    var index = -1;
+                    if (old != null && mapping != null)
+                    {
+                        if (!replace)
+                        {
+                            continue;
+                        }
+                        index = target.Pous.IndexOf(old);
+                        target.Pous.Remove(old);
+                    }
+                    var pou = Isa5ProjectDatabase.ReadPou(target, element);
+                    if (index >= 0)
+                    {
+                        // The new POU takes the place of the one it replaces.
+                        target.Pous.Remove(pou);
+                        target.Pous.Insert(index, pou);
+                    }
+                    read.Add(new KeyValuePair<XElement, Isa5Pou>(element, pou));
+                }
+                foreach (var pair in read)
+                {
+                    Isa5ProjectDatabase.ReadVariables(pair.Value, pair.Key);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs the action; if it fails, the list gets its items back as they were before.
+        /// </summary>
+        public static void AllOrNothing<T>(IList<T> list, Action action)
+        {
+            var before = list.ToList();
+            try
+            {
+                action();
+            }
+            catch
+            {
+                list.Clear();
+                foreach (var item in before)
+                {
+                    list.Add(item);
+                }
+                throw;
+            }
         }
     }
 }

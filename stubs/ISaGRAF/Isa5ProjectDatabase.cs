@@ -26,6 +26,8 @@
 //
 // Attributes left out take their defaults (first enum member, 0, false, no dimensions).
 // A variable's type is a data type of the library or a function block of its resource.
+// The XML imports (ISaGRAF.Acf.DataImport) read their files' types, POUs and variables with the
+// same readers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -116,7 +118,7 @@ namespace ISaGRAF.ISaGRAF5.Model
             return Path.DirectorySeparatorChar == '\\' ? path : path.Replace('\\', Path.DirectorySeparatorChar);
         }
 
-        private static void ReadTypes(Isa5Project project, XElement root)
+        internal static void ReadTypes(Isa5Project project, XElement root)
         {
             // All types get their names first, so that fields and elements may name any of them.
             var read = new List<KeyValuePair<XElement, IAcfDataType>>();
@@ -196,13 +198,7 @@ namespace ISaGRAF.ISaGRAF5.Model
             var pous = new List<KeyValuePair<XElement, Isa5Pou>>();
             foreach (var pouElement in element.Elements("Pou"))
             {
-                var kind = ParseEnum((string)pouElement.Attribute("kind"), AcfPouKind.Program);
-                var pou = (Isa5Pou)(kind == AcfPouKind.FunctionBlock ? resource.CreateFunctionBlock() : resource.CreateProgram());
-                resource.Pous.Add(pou);
-                pou.Name = (string)pouElement.Attribute("name");
-                pou.Language = ParseEnum((string)pouElement.Attribute("language"), default(ProgramLanguage));
-                pou.Body = (string)pouElement.Element("Body");
-                pous.Add(new KeyValuePair<XElement, Isa5Pou>(pouElement, pou));
+                pous.Add(new KeyValuePair<XElement, Isa5Pou>(pouElement, ReadPou(resource, pouElement)));
             }
 
             ReadVariables(resource, element);
@@ -211,6 +207,21 @@ namespace ISaGRAF.ISaGRAF5.Model
                 ReadVariables(pair.Value, pair.Key);
             }
             return resource;
+        }
+
+        /// <summary>
+        /// Makes the POU of a Pou element, adds it to the resource and names it; its variables
+        /// are read later (ReadVariables), once all POUs of the element's parent exist.
+        /// </summary>
+        internal static Isa5Pou ReadPou(IAcfPouCollectionProvider resource, XElement element)
+        {
+            var kind = ParseEnum((string)element.Attribute("kind"), AcfPouKind.Program);
+            var pou = (Isa5Pou)(kind == AcfPouKind.FunctionBlock ? resource.CreateFunctionBlock() : resource.CreateProgram());
+            resource.Pous.Add(pou);
+            pou.Name = (string)element.Attribute("name");
+            pou.Language = ParseEnum((string)element.Attribute("language"), default(ProgramLanguage));
+            pou.Body = (string)element.Element("Body");
+            return pou;
         }
 
         private static XElement WriteResource(Isa5Resource resource)
@@ -228,7 +239,7 @@ namespace ISaGRAF.ISaGRAF5.Model
                     string.IsNullOrEmpty(pou.Body) ? null : new XElement("Body", pou.Body))));
         }
 
-        private static void ReadVariables(Isa5Scope scope, XElement element)
+        internal static void ReadVariables(Isa5Scope scope, XElement element)
         {
             foreach (var v in element.Elements("Variable"))
             {
