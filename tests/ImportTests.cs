@@ -33,9 +33,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 var point = (IIsa5DefinitionType)((IIsa5Library)project.GetCamProject()).DataTypes.Single(t => t.Name == "Point");
                 Assert.Equal(new[] { "X:REAL", "Y:REAL" }, point.Fields.Select(f => f.Name + ":" + f.DataType.Name));
                 var pous = Pous(project);
-                Assert.Equal(new[] { "Main:Program", "Ramp:FunctionBlock", "Tally:Program", "Flip:FunctionBlock" }, pous.Select(p => p.Name + ":" + p.Kind));
-                Assert.Equal(new[] { ProgramLanguage.LadderDiagram, ProgramLanguage.StructuredText, ProgramLanguage.StructuredText, ProgramLanguage.FunctionBlockDiagram },
-                    pous.Select(p => ((IIsa5Pou)p).Language));
+                Assert.Equal(new[] { "Main:Program:LadderDiagram", "Ramp:FunctionBlock:StructuredText", "Tally:Program:StructuredText", "Flip:FunctionBlock:FunctionBlockDiagram" },
+                    pous.Select(p => p.Name + ":" + p.Kind + ":" + ((IIsa5Pou)p).Language));
                 Assert.Equal(new[] { "Target:Point:Var", "Ramp1:Ramp:Var" }, Variables(pous[0]));
                 Assert.Equal(new[] { "Step:INT:Input", "Value:INT:Output" }, Variables(pous[1]));
                 Assert.Equal(new[] { "Count:DINT:Var" }, Variables(pous[2]));
