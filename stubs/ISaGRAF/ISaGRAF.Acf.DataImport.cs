@@ -29,6 +29,9 @@ using ISaGRAF.ISaGRAF5.Model;
 
 namespace ISaGRAF.Acf.DataImport
 {
+    /// <summary>
+    /// Reads an import file into one POU, a POU collection or the project's data types.
+    /// </summary>
     public class AcfPortControllerService : IAcfPortControllerService
     {
         public AcfPortControllerService(IServiceProvider services)
