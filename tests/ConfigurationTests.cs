@@ -498,7 +498,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             {
                 var config = solution.Create(Controllers.Micro810).ConfigurationManager;
 
-                foreach (var contrast in new[] { new[] { 0, 0 }, new[] { 7, 5 }, new[] { 55, 55 }, new[] { 100, 100 } })
+                foreach (var contrast in new[] { new[] { 0, 0 }, new[] { 8, 5 }, new[] { 55, 55 }, new[] { 100, 100 } })
                 {
                     config.SetupLcd(new LcdSettings { EnableConfiguration = true, LcdContrast = (ushort)contrast[0] });
                     Assert.Equal(contrast[1], config.GetLcdSettings().LcdContrast);

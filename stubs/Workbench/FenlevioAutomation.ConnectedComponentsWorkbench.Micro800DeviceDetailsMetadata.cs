@@ -176,7 +176,8 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsM
         void Write(string controllerName, ICIPConfigObject[] cipObjects);
 
         /// <summary>
-        /// Reads the objects of the controller back as new objects.
+        /// Reads the objects of the controller back as new objects; with createObjects false it
+        /// gives their type names instead, and with includeIdentity it first gives the identity.
         /// </summary>
         IEnumerable<object> Read(string controllerName, bool createObjects, bool includeIdentity);
     }
