@@ -45,32 +45,6 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         }
 
         [Fact]
-        public void FailedXmlImportsLeaveTheProjectAsItWas()
-        {
-            using (var solution = new TestSolution())
-            {
-                var project = solution.Create(Controllers.Micro850);
-                var typeCount = ((IIsa5Library)project.GetCamProject()).DataTypes.Count;
-
-                // Main needs the type Point, which is not there yet: Ramp, made with it, goes too.
-                Assert.Throws<InvalidDataException>(() => project.XmlImportController(Data("Controller.xml")));
-                Assert.Empty(Pous(project));
-                project.XmlImportDataTypes(Data("Types.xml"));
-                Assert.Throws<ArgumentException>(() => project.XmlImportDataTypes(Data("Types.xml")));
-                project.XmlImportController(Data("Controller.xml"));
-                Assert.Throws<ArgumentException>(() => project.XmlImportController(Data("Controller.xml")));
-                // A POU import reads a file with one POU; the library made the POU before.
-                Assert.Throws<InvalidDataException>(() => project.XmlImportProgram(Data("Controller.xml"), "Tally", ProgramLanguage.StructuredText));
-
-                project = solution.Reopen(Controllers.Micro850);
-                Assert.Equal(typeCount + 1, ((IIsa5Library)project.GetCamProject()).DataTypes.Count);
-                Assert.Equal(new[] { "Main", "Ramp", "Tally" }, Pous(project).Select(p => p.Name));
-                Assert.Equal(2, Variables(Pous(project)[0]).Count());
-                Assert.Empty(Variables(Pous(project)[2]));
-            }
-        }
-
-        [Fact]
         public void ExchangeImportReplacesPousWhereTheFlagSays()
         {
             using (var solution = new TestSolution())

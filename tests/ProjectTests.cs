@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
@@ -9,6 +10,7 @@ using ISaGRAF.Acf.Core.Authoring;
 using ISaGRAF.ISaGRAF5.Control.Iec61131;
 using SELDALOR.AutomationInterface.Micro800.Configuration;
 using SELDALOR.AutomationInterface.Micro800.Configuration.Settings.General;
+using SELDALOR.AutomationInterface.Micro800.Types;
 using SELDALOR.AutomationInterface.Types;
 using Xunit;
 
@@ -62,20 +64,23 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         }
 
         [Fact]
-        public void SavedSettingsComeBackAfterReopening()
+        public void SaveWritesSettingsAndVariablesThatAnotherOpeningReads()
         {
             using (var solution = new TestSolution())
             {
                 var project = solution.Create(Controllers.Micro850);
                 project.ConfigurationManager.SetupControllerInfo(new ControllerGeneralSettings { ControllerName = "Line1", Description = "Filling" });
+                project.CreateVariable(null, "Speed", "INT");
                 project.Save();
 
-                var reopened = solution.Reopen(Controllers.Micro850);
+                // The first project stays open: only Save can have written the files.
+                var opened = new CcwMicro800ProjectFactory().OpenProject(new CcwSolution(solution.FolderPath), Controllers.Micro850);
 
-                var settings = reopened.ConfigurationManager.GetControllerGeneralSettings();
+                var settings = opened.ConfigurationManager.GetControllerGeneralSettings();
                 Assert.Equal("Line1", settings.ControllerName);
                 Assert.Equal("Filling", settings.Description);
-                Assert.Equal(12, reopened.ProjectVersion);
+                Assert.Contains(Globals(opened), v => v.Name == "Speed");
+                Assert.Equal(12, opened.ProjectVersion);
             }
         }
 
@@ -91,9 +96,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 var reopened = solution.Reopen(Controllers.Micro830);
 
                 Assert.True(document.IsClosed);
-                var library = (IIsa5Library)reopened.GetCamProject();
-                var globals = (IAcfVariableCollectionProvider)library.Configurations[0].Resources[0];
-                Assert.Contains(globals.Variables, v => v.Name == "Speed" && v.DataType.Name == "INT");
+                Assert.Contains(Globals(reopened), v => v.Name == "Speed" && v.DataType.Name == "INT");
             }
         }
 
@@ -104,6 +107,12 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             {
                 Assert.Throws<FileNotFoundException>(() => new CcwMicro800ProjectFactory().OpenProject(new CcwSolution(solution.FolderPath), Controllers.Micro850));
             }
+        }
+
+        private static IList<IAcfVariable> Globals(ICcwMicro800Project project)
+        {
+            var library = (IIsa5Library)project.GetCamProject();
+            return ((IAcfVariableCollectionProvider)library.Configurations[0].Resources[0]).Variables;
         }
 
         private static ICIPConfigObject[] StoredObjects(TestSolution solution, string controllerName)

@@ -16,10 +16,9 @@
 // Into the project go the file's data types; into a POU collection, its POUs; into one POU, the
 // variables and body of the file's only POU (the POU keeps its own name, kind and language).
 // A variable's type is a data type of the project or a function block of the resource, the
-// file's own POUs among them. An import that fails leaves its target as it was.
+// file's own POUs among them.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using ISaGRAF.Acf.Control;
@@ -46,13 +45,9 @@ namespace ISaGRAF.Acf.DataImport
             var project = target as Isa5Project;
             if (pou != null)
             {
-                var elements = root.Elements("Pou").ToList();
-                if (elements.Count != 1)
-                {
-                    throw new InvalidDataException(string.Format("A POU import needs a file with one POU; {0} holds {1}.", arguments.FilePath, elements.Count));
-                }
-                Isa5ImportFile.AllOrNothing(pou.Variables, () => Isa5ProjectDatabase.ReadVariables(pou, elements[0]));
-                pou.Body = (string)elements[0].Element("Body");
+                var element = root.Element("Pou");
+                Isa5ProjectDatabase.ReadVariables(pou, element);
+                pou.Body = (string)element.Element("Body");
             }
             else if (pous != null)
             {
@@ -60,7 +55,7 @@ namespace ISaGRAF.Acf.DataImport
             }
             else if (project != null)
             {
-                Isa5ImportFile.AllOrNothing(project.DataTypes, () => Isa5ProjectDatabase.ReadTypes(project, root));
+                Isa5ProjectDatabase.ReadTypes(project, root);
             }
             else
             {
@@ -87,62 +82,29 @@ namespace ISaGRAF.Acf.DataImport
         /// </summary>
         public static void ImportPous(IAcfPouCollectionProvider target, XElement root, IDictionary<string, bool> mapping)
         {
-            AllOrNothing(target.Pous, () =>
+            var read = new List<KeyValuePair<XElement, Isa5Pou>>();
+            foreach (var element in root.Elements("Pou"))
             {
-                var read = new List<KeyValuePair<XElement, Isa5Pou>>();
-                foreach (var element in root.Elements("Pou"))
+                var name = (string)element.Attribute("name");
+                var replace = false;
+                if (mapping != null && !mapping.TryGetValue(name, out replace))
                 {
-                    var name = (string)element.Attribute("name");
-                    var replace = false;
-                    if (mapping != null && (name == null || !mapping.TryGetValue(name, out replace)))
+                    continue;
+                }
+                var old = target.Pous.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+                if (old != null && mapping != null)
+                {
+                    if (!replace)
                     {
                         continue;
                     }
-                    var old = target.Pous.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
-                    var index = -1;
-                    if (old != null && mapping != null)
-                    {
-                        if (!replace)
-                        {
-                            continue;
-                        }
-                        index = target.Pous.IndexOf(old);
-                        target.Pous.Remove(old);
-                    }
-                    var pou = Isa5ProjectDatabase.ReadPou(target, element);
-                    if (index >= 0)
-                    {
-                        // The new POU takes the place of the one it replaces.
-                        target.Pous.Remove(pou);
-                        target.Pous.Insert(index, pou);
-                    }
-                    read.Add(new KeyValuePair<XElement, Isa5Pou>(element, pou));
+                    target.Pous.Remove(old);
                 }
-                foreach (var pair in read)
-                {
-                    Isa5ProjectDatabase.ReadVariables(pair.Value, pair.Key);
-                }
-            });
-        }
-
-        /// <summary>
-        /// Runs the action; if it fails, the list gets its items back as they were before.
-        /// </summary>
-        public static void AllOrNothing<T>(IList<T> list, Action action)
-        {
-            var before = list.ToList();
-            try
-            {
-                action();
+                read.Add(new KeyValuePair<XElement, Isa5Pou>(element, Isa5ProjectDatabase.ReadPou(target, element)));
             }
-            catch
+            foreach (var pair in read)
             {
-                list.Clear();
-                foreach (var item in before)
-                {
-                    list.Add(item);
-                }
-                throw;
+                Isa5ProjectDatabase.ReadVariables(pair.Value, pair.Key);
             }
         }
     }
