@@ -176,8 +176,8 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsM
         void Write(string controllerName, ICIPConfigObject[] cipObjects);
 
         /// <summary>
-        /// Reads the objects of the controller back as new objects; with createObjects false it
-        /// gives their type names instead, and with includeIdentity it first gives the identity.
+        /// Reads the objects of the controller back as new objects. The library always asks for new
+        /// objects without the identity, which is all the stand-in gives.
         /// </summary>
         IEnumerable<object> Read(string controllerName, bool createObjects, bool includeIdentity);
     }

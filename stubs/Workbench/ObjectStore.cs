@@ -82,9 +82,7 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
         }
 
         /// <summary>
-        /// Gives the objects of the controller, none for an unknown name. With createObjects false
-        /// it gives their type names instead; with includeIdentity it first gives the controller's
-        /// catalog number and firmware revision as a Tuple of string, int and int.
+        /// Gives new objects of the controller, none for an unknown name.
         /// </summary>
         public IEnumerable<object> Read(string controllerName, bool createObjects, bool includeIdentity)
         {
@@ -93,14 +91,9 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
             {
                 yield break;
             }
-            if (includeIdentity)
-            {
-                yield return Tuple.Create((string)controller.Attribute("CatalogId"), (int?)controller.Attribute("Major") ?? 0, (int?)controller.Attribute("Minor") ?? 0);
-            }
             foreach (var element in controller.Elements(ObjectName))
             {
-                var typeName = (string)element.Attribute("Type");
-                yield return createObjects ? ReadObject(typeof(XmlObjectStore).Assembly.GetType(typeName, true), element) : typeName;
+                yield return ReadObject(typeof(XmlObjectStore).Assembly.GetType((string)element.Attribute("Type"), true), element);
             }
         }
 
@@ -120,10 +113,6 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
 
         private XElement GetController(string controllerName)
         {
-            if (!_writeOnDispose)
-            {
-                throw new InvalidOperationException("The store is open to read only.");
-            }
             var controller = FindController(controllerName);
             if (controller == null)
             {
