@@ -14,12 +14,7 @@ namespace ISaGRAF.ISaGRAF5.Aam.Util
         public static T GetAcfSymbol<T>(this IAcfVariable variable, string name)
             where T : class
         {
-            var modelVariable = variable as Isa5Variable;
-            if (modelVariable == null)
-            {
-                return null;
-            }
-            return modelVariable.Scope.Symbols()
+            return ((Isa5Variable)variable).Scope.Symbols()
                 .Where(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase))
                 .OfType<T>()
                 .FirstOrDefault();

@@ -27,11 +27,6 @@ namespace ISaGRAF.ISaGRAF5
         /// </summary>
         public static void UpdateDataTypeDimension(IIsa5Variable variable, IList<IAcfRange> dimensions)
         {
-            var bad = dimensions.FirstOrDefault(d => d.Lower > d.Upper);
-            if (bad != null)
-            {
-                throw new ArgumentException(string.Format("The lower bound {0} is above the upper bound {1}.", bad.Lower, bad.Upper));
-            }
             variable.Dimensions.Clear();
             foreach (var d in dimensions)
             {

@@ -12,14 +12,9 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.CCWUtilities
         /// </summary>
         public static IAcfVariable FindGlobalVariable(IAcfResource resource, string dataTypeName, string name)
         {
-            var variables = resource as IAcfVariableCollectionProvider;
-            if (variables == null)
-            {
-                return null;
-            }
-            return variables.Variables.FirstOrDefault(v =>
+            return ((IAcfVariableCollectionProvider)resource).Variables.FirstOrDefault(v =>
                 string.Equals(v.Name, name, StringComparison.OrdinalIgnoreCase) &&
-                v.DataType != null && string.Equals(v.DataType.Name, dataTypeName, StringComparison.OrdinalIgnoreCase));
+                string.Equals(v.DataType.Name, dataTypeName, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

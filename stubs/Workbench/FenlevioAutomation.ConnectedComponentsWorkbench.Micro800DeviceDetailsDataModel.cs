@@ -724,10 +724,6 @@ namespace FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsD
         /// </summary>
         public static void SaveToXMLFile(MB_Server server, string filePath)
         {
-            if (server == null)
-            {
-                throw new ArgumentNullException("server");
-            }
             new XDocument(new XElement("MbSrvConf")).Save(filePath);
         }
     }

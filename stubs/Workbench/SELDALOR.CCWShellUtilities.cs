@@ -23,12 +23,7 @@ namespace SELDALOR.CCWShellUtilities
         /// </summary>
         public static IIsa5Target GetMicro800Target(IIsa5Configuration configuration)
         {
-            var modelConfiguration = configuration as Isa5Configuration;
-            if (modelConfiguration == null)
-            {
-                throw new ArgumentException("The configuration is not one of a bound project.", "configuration");
-            }
-            return modelConfiguration.Project.DeviceInfos.OfType<IIsa5Target>()
+            return ((Isa5Configuration)configuration).Project.DeviceInfos.OfType<IIsa5Target>()
                 .FirstOrDefault(d => !string.Equals(d.Name, "SIMULATOR", StringComparison.OrdinalIgnoreCase));
         }
     }
