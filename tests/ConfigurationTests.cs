@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using FenlevioAutomation.ConnectedComponentsWorkbench.InfoModelBase;
 using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetadata;
+using SELDALOR.AutomationInterface.Micro800.Configuration;
 using SELDALOR.AutomationInterface.Micro800.Configuration.Settings;
 using SELDALOR.AutomationInterface.Micro800.Configuration.Settings.Ethernet;
 using SELDALOR.AutomationInterface.Micro800.Configuration.Settings.General;
@@ -298,6 +299,29 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 config.SetupEthernet(new EthernetSettings());
                 config.SetupStartupBehavior(new StartupSettings());
                 Assert.Equal(new[] { SuperTDBConstants.GUID_USB, SuperTDBConstants.GUID_TCPIP, SuperTDBConstants.GUID_EthernetLink, SuperTDBConstants.GUID_StatusFile }, updated.Select(cipObject => cipObject.GetGuid()));
+            }
+        }
+
+        /// <summary>
+        /// Loading puts the model's default objects in place and then replaces each of them with
+        /// the one in the file, telling before and after each change of the objects and of each
+        /// object replaced; the file's Modbus map, data log and recipe are not taken.
+        /// </summary>
+        [Fact]
+        public void LoadingRaisesBeforeAndAfterUpdateAndAnUpdateForEachReplacedObject()
+        {
+            using (var solution = new TestSolution())
+            {
+                var project = (CcwMicro800Project)solution.Create(Controllers.Micro820);
+                var notices = new List<string>();
+                project.ConfigurationManager.BeforeConfigurationUpdate += (sender, e) => notices.Add("Before");
+                project.ConfigurationManager.AfterConfigurationUpdate += (sender, e) => notices.Add("After");
+                project.ConfigurationManager.CipObjectUpdated += (sender, e) => notices.Add("Updated");
+
+                project.LoadConfiguration("Micro820");
+
+                var replaced = new Micro800DefaultConfigurationProvider().GetDefaultConfigObjects(project.GetControllerData()).Count() - 3;
+                Assert.Equal(new[] { "Before", "After", "Before" }.Concat(Enumerable.Repeat("Updated", replaced)).Concat(new[] { "After" }), notices);
             }
         }
 
