@@ -75,14 +75,13 @@ namespace ISaGRAF.Acf.DataImport
         }
 
         /// <summary>
-        /// Reads the file's POUs into the resource: all POUs are made before their variables, so
-        /// that a variable may be an instance of any of them. Without a mapping every POU is read
-        /// and a taken name is refused; with one, only the mapped POUs are read, and a POU of the
-        /// same name is replaced where the mapping is true and kept where it is false.
+        /// Reads the file's POUs into the resource. Without a mapping every POU is read and a taken
+        /// name is refused; with one, only the mapped POUs are read, and a POU of the same name is
+        /// replaced where the mapping is true and kept where it is false.
         /// </summary>
         public static void ImportPous(IAcfPouCollectionProvider target, XElement root, IDictionary<string, bool> mapping)
         {
-            var read = new List<KeyValuePair<XElement, Isa5Pou>>();
+            var read = new List<XElement>();
             foreach (var element in root.Elements("Pou"))
             {
                 var name = (string)element.Attribute("name");
@@ -100,12 +99,9 @@ namespace ISaGRAF.Acf.DataImport
                     }
                     target.Pous.Remove(old);
                 }
-                read.Add(new KeyValuePair<XElement, Isa5Pou>(element, Isa5ProjectDatabase.ReadPou(target, element)));
+                read.Add(element);
             }
-            foreach (var pair in read)
-            {
-                Isa5ProjectDatabase.ReadVariables(pair.Value, pair.Key);
-            }
+            Isa5ProjectDatabase.ReadPous(target, read);
         }
     }
 }

@@ -195,25 +195,28 @@ namespace ISaGRAF.ISaGRAF5.Model
             };
 
             // The POUs come first, so that variables may be instances of function blocks.
-            var pous = new List<KeyValuePair<XElement, Isa5Pou>>();
-            foreach (var pouElement in element.Elements("Pou"))
-            {
-                pous.Add(new KeyValuePair<XElement, Isa5Pou>(pouElement, ReadPou(resource, pouElement)));
-            }
-
+            ReadPous(resource, element.Elements("Pou"));
             ReadVariables(resource, element);
-            foreach (var pair in pous)
-            {
-                ReadVariables(pair.Value, pair.Key);
-            }
             return resource;
         }
 
         /// <summary>
-        /// Makes the POU of a Pou element, adds it to the resource and names it; its variables
-        /// are read later (ReadVariables), once all POUs of the element's parent exist.
+        /// Adds the POUs of the Pou elements to the resource: all POUs are made before their
+        /// variables are read, so that a variable may be an instance of any of them.
         /// </summary>
-        internal static Isa5Pou ReadPou(IAcfPouCollectionProvider resource, XElement element)
+        internal static void ReadPous(IAcfPouCollectionProvider resource, IEnumerable<XElement> elements)
+        {
+            var pous = elements.Select(element => new KeyValuePair<XElement, Isa5Pou>(element, ReadPou(resource, element))).ToList();
+            foreach (var pair in pous)
+            {
+                ReadVariables(pair.Value, pair.Key);
+            }
+        }
+
+        /// <summary>
+        /// Makes the POU of a Pou element, adds it to the resource and names it.
+        /// </summary>
+        private static Isa5Pou ReadPou(IAcfPouCollectionProvider resource, XElement element)
         {
             var kind = ParseEnum((string)element.Attribute("kind"), AcfPouKind.Program);
             var pou = (Isa5Pou)(kind == AcfPouKind.FunctionBlock ? resource.CreateFunctionBlock() : resource.CreateProgram());
