@@ -95,13 +95,13 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 manager.ChangeAxisName("Axis2", "Lift");
 
                 var project = solution.Reopen(Controllers.Micro850);
-                Assert.Equal(new[] { "_MOTION_DIAG", "Axis1", "Lift" }, Globals(project).Select(v => v.Name));
-                var lift = Variable(Globals(project), "Lift");
+                Assert.Equal(new[] { "_MOTION_DIAG", "Axis1", "Lift" }, project.Globals().Select(v => v.Name));
+                var lift = Variable(project.Globals(), "Lift");
                 Assert.Equal("AXIS_REF", lift.DataType.Name);
                 Assert.Equal("2", AxisNo(lift));
-                Assert.Equal("0", AxisNo(Variable(Globals(project), "Axis1")));
+                Assert.Equal("0", AxisNo(Variable(project.Globals(), "Axis1")));
                 Assert.Equal(32561, ((IAcfAttributes)lift).Attributes);
-                Assert.Equal("MOTION_DIAG", Variable(Globals(project), "_MOTION_DIAG").DataType.Name);
+                Assert.Equal("MOTION_DIAG", Variable(project.Globals(), "_MOTION_DIAG").DataType.Name);
 
                 // The axes came back with the project: their ids and names are taken.
                 manager = project.ConfigurationManager;
@@ -111,9 +111,9 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 // _MOTION_DIAG stays until the last axis goes.
                 manager.DeleteMotionAxis("Axis1");
                 project = solution.Reopen(Controllers.Micro850);
-                Assert.Equal(new[] { "_MOTION_DIAG", "Lift" }, Globals(project).Select(v => v.Name));
+                Assert.Equal(new[] { "_MOTION_DIAG", "Lift" }, project.Globals().Select(v => v.Name));
                 project.ConfigurationManager.DeleteMotionAxis("Lift");
-                Assert.Empty(Globals(solution.Reopen(Controllers.Micro850)));
+                Assert.Empty(solution.Reopen(Controllers.Micro850).Globals());
             }
         }
 
@@ -134,14 +134,14 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 Assert.Throws<ArgumentException>(() => manager.AddMotionAxis(new string('A', 40), 0));
                 Assert.Throws<ArgumentException>(() => manager.AddMotionAxis("Axis2", 1));
                 Assert.Throws<ArgumentException>(() => manager.ChangeAxisName(new string('A', 40), "Axis 2"));
-                Assert.Equal(new[] { "_MOTION_DIAG", new string('A', 40) }, Globals(solution.Reopen(Controllers.Micro850)).Select(v => v.Name));
+                Assert.Equal(new[] { "_MOTION_DIAG", new string('A', 40) }, solution.Reopen(Controllers.Micro850).Globals().Select(v => v.Name));
             }
             using (var solution = new TestSolution())
             {
                 // Motion excluded for the firmware revision.
                 var project = solution.Create(Controllers.Micro830R6);
                 Assert.Throws<ArgumentException>(() => project.ConfigurationManager.AddMotionAxis("Axis1", 0));
-                Assert.Empty(Globals(project));
+                Assert.Empty(project.Globals());
             }
         }
 
@@ -164,8 +164,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
                 project = solution.Reopen(Controllers.Micro850);
 
-                var speed = (IIsa5Variable)Variable(Globals(project), "Speed");
-                Assert.Single(Globals(project));
+                var speed = (IIsa5Variable)Variable(project.Globals(), "Speed");
+                Assert.Single(project.Globals());
                 Assert.Equal("INT", speed.DataType.Name);
                 Assert.Equal(AccessRights.ReadOnly, speed.AccessRights);
                 Assert.Equal(new[] { "0..9", "1..3" }, speed.Dimensions.Select(d => d.Lower + ".." + d.Upper));
@@ -186,7 +186,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             using (var solution = new TestSolution())
             {
                 solution.Create(catalogNumber).CreateVariable(null, "Total", "DINT", modifiers: Modifiers.Retain);
-                Assert.Equal(expected, Variable(Globals(solution.Reopen(catalogNumber)), "Total").Modifier);
+                Assert.Equal(expected, Variable(solution.Reopen(catalogNumber).Globals(), "Total").Modifier);
             }
         }
 
@@ -210,8 +210,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 Assert.Throws<ArgumentException>(() => project.CreateVariable(null, "speed", "REAL"));
                 Assert.Throws<ArgumentOutOfRangeException>(() => project.CreateVariable("Main", "Text", "STRING", stringSize: 256));
 
-                Assert.Equal("INT", Variable(Globals(project), "Speed").DataType.Name);
-                Assert.Single(Globals(project));
+                Assert.Equal("INT", Variable(project.Globals(), "Speed").DataType.Name);
+                Assert.Single(project.Globals());
                 Assert.Empty(Pou(project, "Main").Variables);
             }
         }
@@ -226,7 +226,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 project.CreateArrayType("Path", "point", new List<Tuple<uint, uint>> { Tuple.Create(1u, 8u) });
                 project.CreateDefineWord("MAX_POINTS", "8");
 
-                var library = Library(solution.Reopen(Controllers.Micro850));
+                var library = solution.Reopen(Controllers.Micro850).Library();
 
                 var point = (IIsa5DefinitionType)library.DataTypes.Single(t => t.Name == "Point");
                 Assert.Equal(new[] { "X:REAL", "Y:DINT" }, point.Fields.Select(f => f.Name + ":" + f.DataType.Name));
@@ -244,7 +244,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             using (var solution = new TestSolution())
             {
                 var project = solution.Create(Controllers.Micro850);
-                var typeCount = Library(project).DataTypes.Count;
+                var typeCount = project.Library().DataTypes.Count;
 
                 Assert.Throws<InvalidOperationException>(() => project.CreateStructureType("Point",
                     new List<Tuple<string, string>> { Tuple.Create("X", "REAL"), Tuple.Create("Y", "NoSuchType") }));
@@ -253,26 +253,11 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 Assert.Throws<ArgumentException>(() => project.CreateArrayType("Path", "INT", new List<Tuple<uint, uint>> { Tuple.Create(5u, 2u) }));
                 Assert.Throws<ArgumentException>(() => project.CreateDefineWord("MAX POINTS", "8"));
 
-                var library = Library(solution.Reopen(Controllers.Micro850));
+                var library = solution.Reopen(Controllers.Micro850).Library();
                 Assert.Equal(typeCount, library.DataTypes.Count);
                 Assert.Equal("AxisNo", ((IIsa5DefinitionType)library.DataTypes.Single(t => t.Name == "AXIS_REF")).Fields[0].Name);
                 Assert.Empty(library.DefinedWords);
             }
-        }
-
-        private static IIsa5Library Library(ICcwMicro800Project project)
-        {
-            return (IIsa5Library)project.GetCamProject();
-        }
-
-        private static IAcfResource Resource(ICcwMicro800Project project)
-        {
-            return Library(project).Configurations[0].Resources[0];
-        }
-
-        private static IList<IAcfVariable> Globals(ICcwMicro800Project project)
-        {
-            return ((IAcfVariableCollectionProvider)Resource(project)).Variables;
         }
 
         private static IAcfVariable Variable(IEnumerable<IAcfVariable> variables, string name)
@@ -282,7 +267,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
         private static AcfVariableScope Pou(ICcwMicro800Project project, string name)
         {
-            return (AcfVariableScope)((IAcfPouCollectionProvider)Resource(project)).Pous.Single(p => p.Name == name);
+            return (AcfVariableScope)((IAcfPouCollectionProvider)project.Resource()).Pous.Single(p => p.Name == name);
         }
 
         /// <summary>
@@ -290,7 +275,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         /// </summary>
         private static void AddPou(ICcwMicro800Project project, bool functionBlock, string name)
         {
-            var pous = (IAcfPouCollectionProvider)Resource(project);
+            var pous = (IAcfPouCollectionProvider)project.Resource();
             var pou = functionBlock ? pous.CreateFunctionBlock() : pous.CreateProgram();
             pou.Name = name;
             pous.Pous.Add(pou);

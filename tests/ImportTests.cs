@@ -30,7 +30,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
                 project = solution.Reopen(Controllers.Micro850);
 
-                var point = (IIsa5DefinitionType)((IIsa5Library)project.GetCamProject()).DataTypes.Single(t => t.Name == "Point");
+                var point = (IIsa5DefinitionType)project.Library().DataTypes.Single(t => t.Name == "Point");
                 Assert.Equal(new[] { "X:REAL", "Y:REAL" }, point.Fields.Select(f => f.Name + ":" + f.DataType.Name));
                 var pous = Pous(project);
                 Assert.Equal(new[] { "Main:Program:LadderDiagram", "Ramp:FunctionBlock:StructuredText", "Tally:Program:StructuredText", "Flip:FunctionBlock:FunctionBlockDiagram" },
@@ -88,7 +88,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
         private static IList<IAcfPou> Pous(ICcwMicro800Project project)
         {
-            return ((IAcfPouCollectionProvider)((IIsa5Library)project.GetCamProject()).Configurations[0].Resources[0]).Pous;
+            return ((IAcfPouCollectionProvider)project.Resource()).Pous;
         }
 
         private static IEnumerable<string> Variables(IAcfPou pou)

@@ -79,7 +79,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 var settings = opened.ConfigurationManager.GetControllerGeneralSettings();
                 Assert.Equal("Line1", settings.ControllerName);
                 Assert.Equal("Filling", settings.Description);
-                Assert.Contains(Globals(opened), v => v.Name == "Speed");
+                Assert.Contains(opened.Globals(), v => v.Name == "Speed");
                 Assert.Equal(12, opened.ProjectVersion);
             }
         }
@@ -96,7 +96,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 var reopened = solution.Reopen(Controllers.Micro830);
 
                 Assert.True(document.IsClosed);
-                Assert.Contains(Globals(reopened), v => v.Name == "Speed" && v.DataType.Name == "INT");
+                Assert.Contains(reopened.Globals(), v => v.Name == "Speed" && v.DataType.Name == "INT");
             }
         }
 
@@ -107,12 +107,6 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             {
                 Assert.Throws<FileNotFoundException>(() => new CcwMicro800ProjectFactory().OpenProject(new CcwSolution(solution.FolderPath), Controllers.Micro850));
             }
-        }
-
-        private static IList<IAcfVariable> Globals(ICcwMicro800Project project)
-        {
-            var library = (IIsa5Library)project.GetCamProject();
-            return ((IAcfVariableCollectionProvider)library.Configurations[0].Resources[0]).Variables;
         }
 
         private static ICIPConfigObject[] StoredObjects(TestSolution solution, string controllerName)

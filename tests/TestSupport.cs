@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using ISaGRAF.Acf.Control;
+using ISaGRAF.ISaGRAF5.Control.Iec61131;
 using SELDALOR.AutomationInterface.Micro800.Types;
 using SELDALOR.AutomationInterface.Types;
 using Xunit;
@@ -70,6 +73,30 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         {
             Solution.Close();
             Directory.Delete(FolderPath, true);
+        }
+    }
+
+    /// <summary>
+    /// The engine project of a controller project, as the tests look at it.
+    /// </summary>
+    internal static class EngineProject
+    {
+        public static IIsa5Library Library(this ICcwMicro800Project project)
+        {
+            return (IIsa5Library)project.GetCamProject();
+        }
+
+        /// <summary>
+        /// The one resource of the project, which holds the global variables and the POUs.
+        /// </summary>
+        public static IAcfResource Resource(this ICcwMicro800Project project)
+        {
+            return project.Library().Configurations[0].Resources[0];
+        }
+
+        public static IList<IAcfVariable> Globals(this ICcwMicro800Project project)
+        {
+            return ((IAcfVariableCollectionProvider)project.Resource()).Variables;
         }
     }
 }
