@@ -70,8 +70,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
         /// <summary>
         /// The addresses are stored as numbers and come back as text, the edges and an address
-        /// with the high bit set among them. DHCP keeps the static addresses and, with the
-        /// timeout off, the timeout.
+        /// with the high bit set among them. DHCP keeps the static addresses; the timeout turned
+        /// off stays off after reopening and keeps its value.
         /// </summary>
         [Fact]
         public void TcpIpStaticAddressesRoundTripAndDhcpKeepsThem()
@@ -88,11 +88,11 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
 
                 config.SetupTcpIp(new TcpIpSettings { EnableDHCP = true, IpAddress = "not an address" });
 
-                var dhcp = config.GetTcpIpSettings();
+                var dhcp = solution.Reopen(Controllers.Micro850).ConfigurationManager.GetTcpIpSettings();
                 Assert.True(dhcp.EnableDHCP);
                 Assert.False(dhcp.DetectDuplicateIp);
                 Assert.Equal("255.255.255.255", dhcp.IpAddress);
-                Assert.True(dhcp.IsInactivityTimeoutEnabled);
+                Assert.False(dhcp.IsInactivityTimeoutEnabled);
                 Assert.Equal(45, dhcp.InactivityTimeout);
             }
         }

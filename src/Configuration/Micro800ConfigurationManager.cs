@@ -301,14 +301,13 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
                   ipv4 = IPAddress.NetworkToHostOrder( BitConverter.ToInt32( IPAddress.Parse( settings.GatewayAddress ).GetAddressBytes(), 0 ) );
                   tcpIpObject.InterfaceConfiguration.GatewayAddress = (UInt32)ipv4;
                }
-               // This is the same version gate as in the check above. When the gate fails, the
-               // stored timeout fields are left as they were, and enabled is never written as
-               // false here.
-               if ( settings.IsInactivityTimeoutEnabled &&
-                    Micro800DataProvider.GetControllerData().CcwVersion > PPICDConstants.R9_MAJORVERSION )
+               // The timeout fields are written only above the R9 major version, the value only
+               // when the timeout is enabled (the range check above runs only then).
+               if ( Micro800DataProvider.GetControllerData().CcwVersion > PPICDConstants.R9_MAJORVERSION )
                {
                   tcpIpObject.InactivityTimeoutEnabled = settings.IsInactivityTimeoutEnabled;
-                  tcpIpObject.InactivityTimeout = settings.InactivityTimeout;
+                  if ( settings.IsInactivityTimeoutEnabled )
+                     tcpIpObject.InactivityTimeout = settings.InactivityTimeout;
                }
                OnCipObjectUpdated( new CIPObjectChangedEventArgs( tcpIpObject, false ) );
             }
