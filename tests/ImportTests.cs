@@ -65,6 +65,34 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
             }
         }
 
+        /// <summary>
+        /// A refused import takes back all it read, so the project is saved as it was before.
+        /// </summary>
+        [Fact]
+        public void RefusedImportsLeaveTheProjectAsItWas()
+        {
+            using (var solution = new TestSolution())
+            {
+                var project = solution.Create(Controllers.Micro850);
+                var types = project.Library().DataTypes.Count;
+                project.XmlImportUDFB(Data("Block.xml"), "Blink", ProgramLanguage.FunctionBlockDiagram);
+                // Main is new and read before Blink, whose name is already used.
+                Assert.Throws<ArgumentException>(() => project.XmlImportController(Data("Exchange.xml")));
+                project.XmlImportProgram(Data("Program.xml"), "Main", ProgramLanguage.StructuredText);
+                // The new Main names the type Point, which the project lacks.
+                Assert.Throws<InvalidDataException>(() => project.ImportPous(Data("Controller.xml")));
+                project.XmlImportDataTypes(Data("Types.xml"));
+                Assert.Throws<ArgumentException>(() => project.XmlImportDataTypes(Data("Types.xml")));
+
+                project = solution.Reopen(Controllers.Micro850);
+
+                Assert.Equal(types + 1, project.Library().DataTypes.Count);
+                Assert.Equal(new[] { "Blink", "Main" }, Pous(project).Select(p => p.Name));
+                Assert.Equal(new[] { "In:BOOL:Input", "Out:BOOL:Output" }, Variables(Pous(project)[0]));
+                Assert.Equal(new[] { "Count:DINT:Var" }, Variables(Pous(project)[1]));
+            }
+        }
+
         [Fact]
         public void ExchangeFilePasswordIsChecked()
         {

@@ -16,7 +16,7 @@
 // Into the project go the file's data types; into a POU collection, its POUs; into one POU, the
 // variables and body of the file's only POU (the POU keeps its own name, kind and language).
 // A variable's type is a data type of the project or a function block of the resource, the
-// file's own POUs among them.
+// file's own POUs among them. An import that throws leaves the list it reads into as it was.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,16 +46,16 @@ namespace ISaGRAF.Acf.DataImport
             if (pou != null)
             {
                 var element = root.Element("Pou");
-                Isa5ProjectDatabase.ReadVariables(pou, element);
+                Isa5ImportFile.AllOrNothing(pou.Variables, () => Isa5ProjectDatabase.ReadVariables(pou, element));
                 pou.Body = (string)element.Element("Body");
             }
             else if (pous != null)
             {
-                Isa5ImportFile.ImportPous(pous, root, null);
+                Isa5ImportFile.AllOrNothing(pous.Pous, () => Isa5ImportFile.ImportPous(pous, root, null));
             }
             else if (project != null)
             {
-                Isa5ProjectDatabase.ReadTypes(project, root);
+                Isa5ImportFile.AllOrNothing(project.DataTypes, () => Isa5ProjectDatabase.ReadTypes(project, root));
             }
             else
             {
@@ -102,6 +102,27 @@ namespace ISaGRAF.Acf.DataImport
                 read.Add(element);
             }
             Isa5ProjectDatabase.ReadPous(target, read);
+        }
+
+        /// <summary>
+        /// Runs the read; when it throws, the list gets back the items it held before.
+        /// </summary>
+        public static void AllOrNothing<T>(IList<T> list, Action read)
+        {
+            var before = list.ToList();
+            try
+            {
+                read();
+            }
+            catch
+            {
+                list.Clear();
+                foreach (var item in before)
+                {
+                    list.Add(item);
+                }
+                throw;
+            }
         }
     }
 }

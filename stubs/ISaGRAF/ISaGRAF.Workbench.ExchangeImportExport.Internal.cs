@@ -49,7 +49,7 @@ namespace ISaGRAF.Workbench.ExchangeImportExport.Internal
 
         public void ImportPous(string exchangeFilePath, IAcfPouCollectionProvider target, IDictionary<string, bool> mapping, UserNameSecurityToken token)
         {
-            Isa5ImportFile.ImportPous(target, Open(exchangeFilePath, token), mapping);
+            Isa5ImportFile.AllOrNothing(target.Pous, () => Isa5ImportFile.ImportPous(target, Open(exchangeFilePath, token), mapping));
         }
 
         /// <summary>
