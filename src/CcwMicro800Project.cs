@@ -501,7 +501,7 @@ namespace SELDALOR.AutomationInterface.Micro800
                 newDataType.Name = name;
 
                 //element data type
-                newDataType.ElementDataType = acfLibrary.DataTypes.FirstOrDefault(dt => String.Compare(dt.Name, dataTypeName, StringComparison.OrdinalIgnoreCase) == 0);
+                newDataType.ElementDataType = acfLibrary.DataTypes.First(dt => String.Compare(dt.Name, dataTypeName, StringComparison.OrdinalIgnoreCase) == 0);
 
                 // Add the dimensions to the array if there are.
                 if (dimensions.Any())

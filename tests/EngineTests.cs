@@ -249,7 +249,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
                 Assert.Throws<InvalidOperationException>(() => project.CreateStructureType("Point",
                     new List<Tuple<string, string>> { Tuple.Create("X", "REAL"), Tuple.Create("Y", "NoSuchType") }));
                 Assert.Throws<ArgumentException>(() => project.CreateStructureType("AXIS_REF", null));
-                Assert.Throws<ArgumentNullException>(() => project.CreateArrayType("Path", "NoSuchType", new List<Tuple<uint, uint>>()));
+                Assert.Throws<InvalidOperationException>(() => project.CreateArrayType("Path", "NoSuchType", new List<Tuple<uint, uint>>()));
                 Assert.Throws<ArgumentException>(() => project.CreateArrayType("Path", "INT", new List<Tuple<uint, uint>> { Tuple.Create(5u, 2u) }));
                 Assert.Throws<ArgumentException>(() => project.CreateDefineWord("MAX POINTS", "8"));
 

@@ -32,9 +32,12 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
             }
 
             //Load DeviceImages from xml file.
-            if (!DeviceImageMap.Any())
+            lock (DeviceImageMap)
             {
-                LoadDeviceImageMap();
+                if (!DeviceImageMap.Any())
+                {
+                    LoadDeviceImageMap();
+                }
             }
 
             // Lookup is case-sensitive on the catalog number exactly as it is stored in the map.

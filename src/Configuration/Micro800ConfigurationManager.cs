@@ -1768,9 +1768,11 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
                   container.FirstOrDefault(
                      obj => obj.GetGuid() == Micro800DeviceDetailsMetadata.SuperTDBConstants.GUID_CIPFBMotion ) as CIPFBMotion;
 
-               // newAxis is still null if AddAxis itself threw, and DeleteAxis reads its
-               // LogicalAxisId.
-               DeleteAxis( motionObj, fbMotionObj, newAxis );
+               // newAxis is still null if AddAxis itself threw: then there is nothing to remove.
+               if ( null != newAxis )
+               {
+                  DeleteAxis( motionObj, fbMotionObj, newAxis );
+               }
 
                throw;
             }
