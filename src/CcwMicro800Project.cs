@@ -19,6 +19,7 @@ using SELDALOR.AutomationInterface.Micro800.Types.Configuration;
 using SELDALOR.AutomationInterface.Micro800.Types.DeviceInfo;
 using SELDALOR.AutomationInterface.Micro800.Types;
 using SELDALOR.AutomationInterface.Micro800.Types.Variable;
+using SELDALOR.AutomationInterface.Micro800.Utilities;
 using SELDALOR.AutomationInterface.Types;
 using SELDALOR.CCWShellUtilities;
 using ISaGRAF.ISaGRAF5.Control;
@@ -140,7 +141,7 @@ namespace SELDALOR.AutomationInterface.Micro800
         {
             get
             {
-                return Path.Combine(this.Solution.SolutionPath, "Controller");
+                return Path.Combine(this.Solution.SolutionPath, ControllerProjectConstants.FolderName);
             }
         }
 
@@ -149,7 +150,7 @@ namespace SELDALOR.AutomationInterface.Micro800
             get
             {
                 // With SolutionPath "C:\S" this gives "C:\S\Controller\Controller\persist.ccwx".
-                return Path.Combine(this.ProjectPath, "Controller", "persist.ccwx");
+                return Path.Combine(this.ProjectPath, ControllerProjectConstants.FolderName, ControllerProjectConstants.ConfigFileName);
             }
         }
 
@@ -159,7 +160,7 @@ namespace SELDALOR.AutomationInterface.Micro800
             {
                 // With SolutionPath "C:\S" this gives "C:\S\Controller\Controller\PrjLibrary.mdb",
                 // the file that GetCamProject opens.
-                return Path.Combine(this.ProjectPath, "Controller\\PrjLibrary.mdb");
+                return Path.Combine(this.ProjectPath, ControllerProjectConstants.ProjMdbFile);
             }
         }
 

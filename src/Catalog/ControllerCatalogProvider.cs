@@ -92,7 +92,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
             string catalogID = controllerSuperTdbInfo.ContainsKey(MetaDataXMLConstants.CatalogID) ? controllerSuperTdbInfo[MetaDataXMLConstants.CatalogID].ToString() : string.Empty;
             // Catalog numbers containing "LC20" are treated as Micro820, matching the test used in
             // Micro800Data.
-            bool isMicro820 = catalogID.ToUpper().Contains("LC20");
+            bool isMicro820 = catalogID.ToUpper().Contains(ControllerDataConstant.Micro820CatalogId);
             bool isDeviceUpgradedToR8 = fwosRevision.MajorRev >= PPICDConstants.R8_MAJORVERSION;
             string hscPlugInSupport = controllerSuperTdbInfo.ContainsKey(MetaDataXMLConstants.HSCPlugInSupport) ? controllerSuperTdbInfo[MetaDataXMLConstants.HSCPlugInSupport].ToString() : string.Empty;
             HSCSupportedModeParser hscSupportedModeParser = new HSCSupportedModeParser(hscPlugInSupport);
@@ -147,7 +147,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
                     return false;
                 }
 
-                templatecontrollerFolderPath = Path.Combine(installPath, "Templates\\ProjectTemplatesCache\\TorvaZa");
+                templatecontrollerFolderPath = Path.Combine(installPath, ControllerProjectConstants.CcwTemplatePath);
                 string templateFilepath = Path.Combine(templatecontrollerFolderPath, templateFileName);
 
                 // The template name ends in ".zip" but is checked with Directory.Exists, so only a

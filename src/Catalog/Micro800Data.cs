@@ -23,7 +23,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         /// A missing or empty catalog number falls back to "LC00", which matches none of the model
         /// tests, so the subcategory is "Micro800".
         /// </summary>
-        public Micro800Data(Dictionary<string, object> propertyList, MotionTDB motion, FBMotionTDB fbMotion) : base(MetaDataXMLConstants.Controller, GetTdbValue<string>(propertyList, MetaDataXMLConstants.CatalogID, "LC00"))
+        public Micro800Data(Dictionary<string, object> propertyList, MotionTDB motion, FBMotionTDB fbMotion) : base(MetaDataXMLConstants.Controller, GetTdbValue<string>(propertyList, MetaDataXMLConstants.CatalogID, ControllerDataConstant.Micro800CatalogId))
         {
             // Held by reference, so changes the caller later makes to the dictionary show through
             // these properties.
@@ -50,41 +50,41 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
             {
                 // Tests run in the order LC10, LC20, LC30, LC50, LC70 and the first match wins.
                 // The check is case-sensitive, unlike the IsMicro8x0 methods.
-                if (!(CatalogId.Contains("LC10")))
+                if (!(CatalogId.Contains(ControllerDataConstant.Micro810CatalogId)))
                 {
-                    if (!(CatalogId.Contains("LC20")))
+                    if (!(CatalogId.Contains(ControllerDataConstant.Micro820CatalogId)))
                     {
-                        if (!(CatalogId.Contains("LC30")))
+                        if (!(CatalogId.Contains(ControllerDataConstant.Micro830CatalogId)))
                         {
-                            if (!(CatalogId.Contains("LC50")))
+                            if (!(CatalogId.Contains(ControllerDataConstant.Micro850CatalogId)))
                             {
-                                if (!(CatalogId.Contains("LC70")))
+                                if (!(CatalogId.Contains(ControllerDataConstant.Micro870CatalogId)))
                                 {
-                                    return "Micro800";
+                                    return ControllerDataConstant.Micro800FamilyName;
                                 }
                                 else
                                 {
-                                    return "Micro870";
+                                    return ControllerDataConstant.Micro870FamilyName;
                                 }
                             }
                             else
                             {
-                                return "Micro850";
+                                return ControllerDataConstant.Micro850FamilyName;
                             }
                         }
                         else
                         {
-                            return "Micro830";
+                            return ControllerDataConstant.Micro830FamilyName;
                         }
                     }
                     else
                     {
-                        return "Micro820";
+                        return ControllerDataConstant.Micro820FamilyName;
                     }
                 }
                 else
                 {
-                    return "Micro810";
+                    return ControllerDataConstant.Micro810FamilyName;
                 }
             }
         }
@@ -469,7 +469,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         }
         public bool IsMicro810()
         {
-            if (CatalogId.ToUpper().Contains("LC10"))
+            if (CatalogId.ToUpper().Contains(ControllerDataConstant.Micro810CatalogId))
             {
                 return true;
             }
@@ -477,7 +477,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         }
         public bool IsMicro820()
         {
-            if (CatalogId.ToUpper().Contains("LC20"))
+            if (CatalogId.ToUpper().Contains(ControllerDataConstant.Micro820CatalogId))
             {
                 return true;
             }
@@ -485,7 +485,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         }
         public bool IsMicro830()
         {
-            if (CatalogId.ToUpper().Contains("LC30"))
+            if (CatalogId.ToUpper().Contains(ControllerDataConstant.Micro830CatalogId))
             {
                 return true;
             }
@@ -493,7 +493,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         }
         public bool IsMicro850()
         {
-            if (CatalogId.ToUpper().Contains("LC50"))
+            if (CatalogId.ToUpper().Contains(ControllerDataConstant.Micro850CatalogId))
             {
                 return true;
             }
@@ -501,7 +501,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         }
         public bool IsMicro870()
         {
-            if (CatalogId.ToUpper().Contains("LC70"))
+            if (CatalogId.ToUpper().Contains(ControllerDataConstant.Micro870CatalogId))
             {
                 return true;
             }
@@ -513,7 +513,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         public bool IsSimulator()
         {
             var catalogNumber = CatalogId.ToUpper();
-            if (catalogNumber.Contains("SIM"))
+            if (catalogNumber.Contains(ControllerDataConstant.SimulatorCatalogIdKey))
             {
                 return true;
             }
