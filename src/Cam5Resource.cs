@@ -144,8 +144,7 @@ namespace SELDALOR.AutomationInterface.Micro800
                 InitializeComponentModel();
             }
             // Yields null when no importer export is found in the add-in catalog.
-            var factory = _componentModel.DefaultExportProvider.GetExportedValueOrDefault<IWbExchangeImporter>();
-            return factory;
+            return _componentModel.DefaultExportProvider.GetExportedValueOrDefault<IWbExchangeImporter>();
         }
 
         internal IAcfPortControllerService GetXmlDataImporter()

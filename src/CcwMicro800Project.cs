@@ -199,15 +199,11 @@ namespace SELDALOR.AutomationInterface.Micro800
                 PreserveIdentity = true,
             };
 
-            var portArgs = new AcfCorePortArguments();
-            portArgs.Recursive = true;
-            portArgs.IsAppend = true;
-
             // The whole file is deserialized into the resource's POU collection rather than into
             // one POU.
-            var ProvidePou = this.AcfResource as IAcfPouCollectionProvider;
+            var pouCollectionProvider = this.AcfResource as IAcfPouCollectionProvider;
             xmlServiceOption.FilePath = filePath;
-            importService.Deserialize(ProvidePou, xmlServiceOption);
+            importService.Deserialize(pouCollectionProvider, xmlServiceOption);
         }
 
         /// <summary>
@@ -243,10 +239,6 @@ namespace SELDALOR.AutomationInterface.Micro800
                 PreserveIdentity = true,
             };
 
-            var portArgs = new AcfCorePortArguments();
-            portArgs.Recursive = true;
-            portArgs.IsAppend = true;
-
             var acfResourceAsAcfPouCollectionProvider = this.AcfResource as IAcfPouCollectionProvider;
             // The POU is created, named and added to the resource before deserializing, so the XML
             // content loads into a POU that already exists in the project under pouName.
@@ -275,10 +267,6 @@ namespace SELDALOR.AutomationInterface.Micro800
                 Recursive = false,
                 PreserveIdentity = true,
             };
-
-            var portArgs = new AcfCorePortArguments();
-            portArgs.Recursive = true;
-            portArgs.IsAppend = true;
 
             var acfResourceAsAcfPouCollectionProvider = this.AcfResource as IAcfPouCollectionProvider;
             // This is the same sequence as a program import, but the container is a function

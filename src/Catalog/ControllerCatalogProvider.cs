@@ -34,8 +34,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Catalog
         {
             // The query is deferred, so every enumeration rebuilds the data objects, rereads
             // motion data and checks the template folder again.
-            IEnumerable<T> retVal = ControllerTdbEntries.Select(tdbEntry => CreateData(tdbEntry, CultureInfo)).OfType<T>();
-            return retVal;
+            return ControllerTdbEntries.Select(tdbEntry => CreateData(tdbEntry, CultureInfo)).OfType<T>();
         }
 
         internal IEnumerable<IMicro800Data> GetControllerCatalogDetails()

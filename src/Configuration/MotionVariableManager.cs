@@ -83,10 +83,9 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
          // not a configuration provider or has no configurations or resources.
          get
          {
-            IAcfConfigurationCollectionProvider c; c = CamProject as IAcfConfigurationCollectionProvider;
-            IAcfConfiguration configuration; configuration = c.Configurations[0];
-            IAcfResource resource = (configuration as IAcfResourceCollectionProvider).Resources[0] as IAcfResource;
-            return resource;
+            var configurationProvider = CamProject as IAcfConfigurationCollectionProvider;
+            IAcfConfiguration configuration = configurationProvider.Configurations[0];
+            return (configuration as IAcfResourceCollectionProvider).Resources[0];
          }
       }
 
@@ -142,9 +141,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
 
          // The type name is matched case-insensitively, unlike the exact match used for
          // MOTION_DIAG.
-         var dataType = dtcp.DataTypes.FirstOrDefault((dt) => (dt as IAcfNamedPart).Name.ToUpperInvariant() == varDataType.ToUpperInvariant());
-
-         return dataType;
+         return dtcp.DataTypes.FirstOrDefault((dt) => dt.Name.ToUpperInvariant() == varDataType.ToUpperInvariant());
       }
 
       /// <summary>
@@ -237,8 +234,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
             return;
          }
 
-         IAcfCamProject cam = CamProject as IAcfCamProject;
-         IAcfDataTypeCollectionProvider dtcp = cam as IAcfDataTypeCollectionProvider;
+         IAcfDataTypeCollectionProvider dtcp = CamProject as IAcfDataTypeCollectionProvider;
 
          // The type name must match exactly, including case. A missing type or variable collection
          // throws rather than returning false.
@@ -288,7 +284,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
          }
          // Matches by data type, so a MOTION_DIAG variable with any name counts as the diag
          // variable.
-         return vcp.Variables.FirstOrDefault((var) => (var.DataType as IAcfNamedPart).Name == MOTION_ENGINE_DIAG_DATATYPE_NAME);
+         return vcp.Variables.FirstOrDefault((var) => var.DataType.Name == MOTION_ENGINE_DIAG_DATATYPE_NAME);
       }
 
       /// <summary>
