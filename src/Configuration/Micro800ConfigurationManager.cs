@@ -563,7 +563,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
                      container.FirstOrDefault(
                         obj => obj.GetGuid() == Micro800DeviceDetailsMetadata.SuperTDBConstants.GUID_Modbus ) as
                      ModbusSerialLinkObject;
-                  return GetModusbusRtuSerialComSettings( serialLinkObject, modbusObj );
+                  return GetModbusRtuSerialComSettings( serialLinkObject, modbusObj );
                default:
                   return null;
             }
@@ -1195,7 +1195,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
          }
       }
 
-      private ModBusRtuSerialCommSettings GetModusbusRtuSerialComSettings( SerialPortObject serialPortObject, ModbusSerialLinkObject modbusDriverObject )
+      private ModBusRtuSerialCommSettings GetModbusRtuSerialComSettings( SerialPortObject serialPortObject, ModbusSerialLinkObject modbusDriverObject )
       {
          if ( null == serialPortObject || null == modbusDriverObject )
          {
@@ -1473,8 +1473,8 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
          }
          // Only the major part of the firmware revision is compared. For example, firmware "6.9"
          // fails the R7 check, while "7.0" passes.
-         var minorRev = new MajorMinorRevision( controllerData.FirmwareOSRevision.ToString( 2 ) );
-         if ( minorRev.MajorRev < PPICDConstants.R7_MAJORVERSION )
+         var firmwareRevision = new MajorMinorRevision( controllerData.FirmwareOSRevision.ToString( 2 ) );
+         if ( firmwareRevision.MajorRev < PPICDConstants.R7_MAJORVERSION )
          {
             return false;
          }
@@ -1487,25 +1487,25 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration
       /// </summary>
       private void SetRemoteLcdBackLightMode( RemoteLCDConfig remoteLcdObject, BacklightMode backlightMode )
       {
-         ushort backupMode = ( ushort )backlightMode;
+         ushort modeBits = ( ushort )backlightMode;
 
-         backupMode &= 0x0007;
+         modeBits &= 0x0007;
          remoteLcdObject.ControlWord &= 0xfff8;
-         remoteLcdObject.ControlWord |= backupMode;
+         remoteLcdObject.ControlWord |= modeBits;
       }
 
       private BacklightMode GetRemoteLcdBackLightMode( RemoteLCDConfig remoteLcdObject )
       {
-         ushort backupMode = ( ushort )( remoteLcdObject.ControlWord & 0x0003 );
+         ushort modeBits = ( ushort )( remoteLcdObject.ControlWord & 0x0003 );
 
          // The decoded value is returned as a BacklightMode only when it matches a defined enum
          // value. Otherwise LcdOffPushOnFirstReady is returned.
          var backlightModeValues =
              Enum.GetValues( typeof( BacklightMode ) ).Cast<ushort>().OrderBy( x => x );
 
-         if ( backlightModeValues.Contains( backupMode ) )
+         if ( backlightModeValues.Contains( modeBits ) )
          {
-            return ( BacklightMode )backupMode;
+            return ( BacklightMode )modeBits;
          }
 
          return BacklightMode.LcdOffPushOnFirstReady;

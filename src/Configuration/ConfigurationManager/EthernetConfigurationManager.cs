@@ -10,7 +10,7 @@ using FenlevioAutomation.ConnectedComponentsWorkbench.Micro800DeviceDetailsMetad
 using System;
 using System.Diagnostics;
 using System.Linq;
-using IMSDevice = SELDALOR.AutomationInterface.Micro800.Types.Configuration.Settings.Ethernet.IModbusTcpServerSetting;
+using SELDALOR.AutomationInterface.Micro800.Types.Configuration.Settings.Ethernet;
 
 namespace SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManager
 {
@@ -48,7 +48,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManag
         /// Returns null rather than throwing when the container has no MiscellaneousConfiguration2,
         /// so callers must check for null.
         /// </summary>
-        public IMSDevice GetModbusTcpServerSettings()
+        public IModbusTcpServerSetting GetModbusTcpServerSettings()
         {
             lock (syncObj)
             {
@@ -68,7 +68,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Configuration.ConfigurationManag
         /// Unlike the getter, a missing configuration object is an error here, reported with the
         /// controller's catalog id.
         /// </summary>
-        public void SetupModbusTcpServerSettings(IMSDevice settings)
+        public void SetupModbusTcpServerSettings(IModbusTcpServerSetting settings)
         {
             if (null == settings)
             {
