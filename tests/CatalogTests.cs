@@ -10,12 +10,12 @@ using Xunit;
 namespace SELDALOR.AutomationInterface.Micro800.Tests
 {
     /// <summary>
-    /// Jobs 1 to 3: the controller catalog, what a controller supports, controller images.
+    /// The controller catalog, what a controller supports, controller images.
     /// </summary>
     public class CatalogTests
     {
         [Fact]
-        public void Job1_CatalogFoundThroughMefListsControllersWithTemplate()
+        public void CatalogFoundThroughMefListsControllersWithTemplate()
         {
             using (var container = new CompositionContainer(new AssemblyCatalog(typeof(ControllerCatalogProvider).Assembly)))
             {
@@ -48,7 +48,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         [InlineData(Controllers.Micro850, 12, 500, "Comm Datalog Ethernet Feedback Hsc Modbus Motion Protection Recipe Sd Usb")]
         [InlineData(Controllers.Micro850Simulator, 12, 510, "Comm")]
         [InlineData(Controllers.Micro870, 11, 700, "Comm Ethernet Hsc Modbus Motion Protection Usb")]
-        public void Job2_SupportFollowsModelFirmwareAndSimulator(string catalogNumber, int ccwVersion, int productCode, string expected)
+        public void SupportFollowsModelFirmwareAndSimulator(string catalogNumber, int ccwVersion, int productCode, string expected)
         {
             var data = Find(catalogNumber);
             var rules = new[]
@@ -77,7 +77,7 @@ namespace SELDALOR.AutomationInterface.Micro800.Tests
         }
 
         [Fact]
-        public void Job3_ImageOnlyForMappedCatalogNumberWithImageName()
+        public void ImageOnlyForMappedCatalogNumberWithImageName()
         {
             var image = ControllerImageProvider.GetControllerImage(Controllers.Micro850);
 

@@ -17,7 +17,7 @@ using Xunit;
 namespace SELDALOR.AutomationInterface.Micro800.Tests
 {
     /// <summary>
-    /// Jobs 4 and 5: create, open, save and close a controller project through the start.
+    /// Create, open, save and close a controller project through the start.
     /// </summary>
     public class ProjectTests
     {
