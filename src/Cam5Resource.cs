@@ -120,7 +120,7 @@ namespace SELDALOR.AutomationInterface.Micro800
 
         }
 
-        internal IAcfCamProject GetCamProject(String projectFileInfo)
+        internal IAcfCamProject GetCamProject(String projectFilePath)
         {
             // Lazy setup: the environment has to exist before the component model, which adds
             // itself to its service container.
@@ -132,8 +132,7 @@ namespace SELDALOR.AutomationInterface.Micro800
 
             var camdocmgr = new Isa5DocumentManagerExpress(Cam5ServiceContainer);
             // The result is null when the bound document is not a CAM project.
-            var camProj = camdocmgr.Bind(projectFileInfo);
-            return camProj as IAcfCamProject;
+            return camdocmgr.Bind(projectFilePath) as IAcfCamProject;
         }
 
         internal IWbExchangeImporter GetExchangeImporter()
